@@ -1,0 +1,17 @@
+using System.IO;
+using System.Windows;
+using System.Windows.Ink;
+
+namespace torteRio.Src.Converts
+{
+    public class StrokeConvert
+    {
+        public byte[] GetStrokeToBytes(StrokeCollection strokes)
+        {
+            using (var ms = new MemoryStream())
+            {
+                return ms.ToArray();
+            }
+        }
+    }
+}
