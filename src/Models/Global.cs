@@ -5,7 +5,6 @@ using torteRio.ViewModels;
 using System.Data.Common;
 using System.Windows;
 using pelnodexModCommon;
-using pelnodexSurface.UserControls.Forms.Tablet;
 
 namespace torteRio.Models
 {

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using MySql.Data.MySqlClient;
 using pelnodexModCommon;
 using torteRio.Models;
-using torteRio.Models.Global;
+using static torteRio.Models.Global;
 using ConvenientLib.Common.Extensions;
 
 namespace torteRio.Repository

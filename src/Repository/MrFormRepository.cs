@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using MySql.Data.MySqlClient;
 using torteRio.Models;
-using torteRio.Models.Global;
+using static torteRio.Models.Global;
 using torteRio.Connection;
 
 namespace torteRio.Repository

@@ -4,7 +4,7 @@ using System.Linq;
 using MySql.Data.MySqlClient;
 using pelnodexModCommon;
 using torteRio.Models;
-using torteRio.Models.Global;
+using static torteRio.Models.Global;
 using torteRio.Connection;
 
 namespace torteRio.Repository
@@ -21,7 +21,7 @@ namespace torteRio.Repository
         #region private methods
         private static void SaveLog(SaveLogKind logKind, string whereQuery)
         {
-            CsLog.Save("emr", tableName, logKind, Member.Id, whereQuery);
+            CsLog.Save("emr", tableName, logKind, Global.Member.Id, whereQuery);
         }
         #endregion
 

@@ -4,7 +4,7 @@ using System.Linq;
 using MySql.Data.MySqlClient;
 using pelnodexModCommon;
 using torteRio.Models;
-using torteRio.Models.Global;
+using static torteRio.Models.Global;
 using torteRio.Connection;
 
 namespace torteRio.Repository
@@ -21,7 +21,7 @@ namespace torteRio.Repository
         #region private methods
         private static void SaveLog(SaveLogKind logKind, string whereQuery)
         {
-            CsLog.Save("emr", tableName, logKind, Member.Id, whereQuery);
+            CsLog.Save("emr", tableName, logKind, Global.Member.Id, whereQuery);
         }
         #endregion
 
@@ -40,7 +40,7 @@ REPLACE {tableName} SET
 , tp_chart = '{MySqlHelper.EscapeString(tp.Chart ?? "")}'
 , tp_ymd = '{MySqlHelper.EscapeString(tp.Ymd ?? "")}'
 , tp_kind = '{MySqlHelper.EscapeString(tp.Kind ?? "")}'
-, tp_inuser = '{MySqlHelper.EscapeString(Member.Id ?? "")}'
+, tp_inuser = '{MySqlHelper.EscapeString(Global.Member.Id ?? "")}'
 , tp_update = DATE_FORMAT(now(), '%Y%m%d%H%i%s')");
 
                 SaveLog((tp.Auto == 0) ? SaveLogKind.Insert : SaveLogKind.Update, $"AND tp_auto = {auto}");

@@ -1,5 +1,5 @@
 using torteRio.Connection;
-using torteRio.Models.Global;
+using static torteRio.Models.Global;
 using pelnodexModCommon;
 using MySql.Data.MySqlClient;
 

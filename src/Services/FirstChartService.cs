@@ -1,5 +1,5 @@
 using torteRio.Models;
-using torteRio.Models.Global;
+using static torteRio.Models.Global;
 using torteRio.Repositories;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using torteRio.Models.Global;
+using static torteRio.Models.Global;
 using torteRio.Repository;
 using torteRio.Services;
 using torteRio.ViewModels.Base;

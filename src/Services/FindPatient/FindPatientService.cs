@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using pelnodexModCommon;
 using ConvenientLib.Common.Utils;
 using torteRio.Models.Common;
-using torteRio.Models.Global;
+using static torteRio.Models.Global;
 using torteRio.Repository;
 using torteRio.ViewModels;
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using torteRio.Libs;
 using ConvenientLib.Common.Images;
-using ConvenientLib.WPF.Controls;
 using ConvenientLib.WPF.Events;
 using ConvenientLib.WPF.Images;
 using System.Windows.Ink;

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace torteRio
+{
+    public partial class App : Application
+    {
+    }
+}

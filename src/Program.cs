@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using ConvenientLib.Common.IniFiles;
+using Microsoft.Extensions.DependencyInjection;
+using torteRio.Models;
+using torteRio.Repositories;
+using torteRio.Repository;
+using torteRio.Services;
+using torteRio.Src.Repository;
+using torteRio.Src.Services.FindPatient;
+using torteRio.ViewModels;
+
+namespace torteRio
+{
+    public static class Program
+    {
+        /// <summary>
+        /// Every repository, service and view model that a constructor asks for.
+        /// </summary>
+        public static IServiceProvider Services { get; } = new ServiceCollection()
+            .AddTransient<IDoctorRepository, DoctorRepository>()
+            .AddTransient<IFirstChartRepository, FirstChartRepository>()
+            .AddTransient<IProgressNoteRepository, ProgressNoteRepository>()
+            .AddTransient<IBsBaseRepository, BsBaseRepository>()
+            .AddTransient<IItIchRepository, ItIchRepository>()
+            .AddTransient<IDoctorService, DoctorService>()
+            .AddTransient<IFirstChartService, FirstChartService>()
+            .AddTransient<IProgressNotesService, ProgressNotesService>()
+            .AddTransient<IFindPatientService, FindPatientService>()
+            .AddTransient<IDialogService, DialogService>()
+            .AddTransient<FirstChartListViewModel>()
+            .AddTransient<ProgressNotesViewModel>()
+            .AddTransient<HistoryViewModel>()
+            .BuildServiceProvider();
+
+        [STAThread]
+        public static void Main()
+        {
+            Global.IniLib = new IniFileEx(Path.Combine(AppContext.BaseDirectory, "torteRio.ini"));
+
+            var app = new App();
+            app.InitializeComponent();
+            app.Run();
+        }
+    }
+}

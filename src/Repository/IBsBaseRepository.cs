@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using torteRio.Models.Common;
+
+namespace torteRio.Repository
+{
+    public interface IBsBaseRepository
+    {
+        Task<List<KeyValue>> GetStations();
+    }
+}

@@ -1,0 +1,6 @@
+namespace torteRio.Src.Repository
+{
+    public interface IItIchRepository
+    {
+    }
+}

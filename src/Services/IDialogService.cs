@@ -1,0 +1,7 @@
+namespace torteRio.Services
+{
+    public interface IDialogService
+    {
+        void ShowDialogFindPatient();
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using ConvenientLib.Common.IniFiles;
+using torteRio.Connection;
+using torteRio.Models;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace torteRio.Tests
+{
+    /// <summary>
+    /// Points the program at the settings file beside the tests (the server .ci/run starts) and
+    /// runs the tests' own SQL.
+    /// </summary>
+    public static class Db
+    {
+        public static readonly string Ymd = DateTime.Today.ToString("yyyyMMdd");
+
+        static Db()
+        {
+            Global.IniLib = new IniFileEx(Path.Combine(AppContext.BaseDirectory, "torteRio.ini"));
+        }
+
+        public static void Run(string database, string sql, params object[] values)
+        {
+            using (var maria = new Maria(database))
+                maria.Execute(sql, values);
+        }
+
+        public static void SignIn(string id, string bu = "01", string jinchal = "")
+        {
+            Global.Member = new Member { Id = id, Bu = bu, Jinchal = jinchal };
+        }
+    }
+}
