@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Windows;
 using ConvenientLib.Common.IniFiles;
 using Microsoft.Extensions.DependencyInjection;
+using torteRio.CustomControls.MsgBox;
 using torteRio.Models;
 using torteRio.Repositories;
 using torteRio.Repository;
@@ -9,6 +11,7 @@ using torteRio.Services;
 using torteRio.Src.Repository;
 using torteRio.Src.Services.FindPatient;
 using torteRio.ViewModels;
+using torteRio.Views;
 
 namespace torteRio
 {
@@ -40,7 +43,15 @@ namespace torteRio
 
             var app = new App();
             app.InitializeComponent();
-            app.Run();
+
+            if (new LoginWindow().ShowDialog() != true)
+                return;
+
+            if (VersionListRepository.UpdateExists())
+                MsgBox.Show("새 버전이 있습니다. 업데이트해 주세요.");
+
+            app.ShutdownMode = ShutdownMode.OnMainWindowClose;
+            app.Run(new MainWindow());
         }
     }
 }

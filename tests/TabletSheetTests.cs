@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using pelnodexModCommon;
 using torteRio.Models;
 using torteRio.Repository;
+using torteRio.Services;
 using Xunit;
 
 namespace torteRio.Tests
@@ -89,6 +90,15 @@ namespace torteRio.Tests
             Assert.True(await TabletImageRepository.Exists(tpAuto));
             await TabletImageRepository.DeleteByTpAuto(tpAuto);
             Assert.False(await TabletImageRepository.Exists(tpAuto));
+        }
+
+        [Fact]
+        public async Task SavingASheetAgainKeepsItsAutoAndDropsDeletedPages()
+        {
+            long tpAuto = await TabletSheetService.Save("T001", "20240315", "1", new[] { new byte[] { 1 }, new byte[] { 2 }, new byte[] { 3 } });
+            Assert.Equal(tpAuto, await TabletSheetService.Save("T001", "20240315", "1", new[] { new byte[] { 1 }, new byte[] { 3 } }));
+
+            Assert.Equal(new byte[] { 1, 3 }, (await TabletImageRepository.GetImages("T001", "1", "20240315")).Select(i => i.Image.Single()));
         }
     }
 }

@@ -10,6 +10,7 @@ namespace torteRio.Src.Converts
         {
             using (var ms = new MemoryStream())
             {
+                strokes.Save(ms);
                 return ms.ToArray();
             }
         }

@@ -112,11 +112,11 @@ namespace torteRio.Src.UserControls.InkCanvasEx
 
 		private void InkCanvasSupporter_Loaded(object sender, RoutedEventArgs ee)
 		{
-			// Undo/redo and drag panning are wired only if the canvas is already bound when Loaded
-			// fires; binding later leaves them off.
+			// Undo/redo and drag panning are wired once, at the first Loaded that finds the canvas
+			// bound; Loaded fires again each time the toolbar is shown.
 			try
 			{
-				if (this.InkCanvas != null)
+				if (this.InkCanvas != null && this._strokeActionController == null)
 				{
 					this._strokeActionController = new StrokeActionController(this.InkCanvas);
 					// Prev and Next are wired here, not in XAML, because they need the controller
@@ -125,7 +125,7 @@ namespace torteRio.Src.UserControls.InkCanvasEx
 					this.btnNext.Click += (s, e) => this._strokeActionController.Next();
 				}
 
-				if (this.BaseInkCanvasEx != null)
+				if (this.BaseInkCanvasEx != null && this._scrollManagement == null)
 				{
 					this._scrollManagement = new ScrollViewerDragManagaement(BaseInkCanvasEx.ScrollViewer);
 				}
