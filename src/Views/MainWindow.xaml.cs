@@ -83,12 +83,41 @@ namespace torteRio.Views
             LoadSheet();
         }
 
-        private void FindPatient_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// Runs a dialog that may pick another patient or date; then shows that sheet.
+        /// </summary>
+        private void ShowThenLoad(Action show)
         {
             var before = (Global.Patient.Chart, Global.Var.Ymd);
-            ShowWindow.FindPatientView(this);
+            show();
             if (before != (Global.Patient.Chart, Global.Var.Ymd))
                 LoadSheet();
+        }
+
+        private void FindPatient_Click(object sender, RoutedEventArgs e)
+        {
+            ShowThenLoad(() => ShowWindow.FindPatientView(this));
+        }
+
+        private void History_Click(object sender, RoutedEventArgs e)
+        {
+            ShowThenLoad(() => new HistoryView { Owner = this }.ShowDialog());
+        }
+
+        private void Boilerplate_Click(object sender, RoutedEventArgs e)
+        {
+            new BoilerplateView(_pages) { Owner = this }.ShowDialog();
+        }
+
+        private void BoilerplateSetting_Click(object sender, RoutedEventArgs e)
+        {
+            new BoilerplateSettingView { Owner = this }.ShowDialog();
+        }
+
+        private void BaseSetting_Click(object sender, RoutedEventArgs e)
+        {
+            new BaseSettingView { Owner = this }.ShowDialog();
+            DockPanel.SetDock(toolbar, SettingManager.CanvasControlButtonToTop ? Dock.Top : Dock.Bottom);
         }
 
         private void Setting_Click(object sender, RoutedEventArgs e)
