@@ -27,9 +27,11 @@ namespace ConvenientLib.Common.Extensions
         public static Bitmap ToBitmap(this byte[] bytes)
         {
             if (bytes == null) return null;
+            // A bitmap needs its stream for its whole life, so a copy is returned instead.
             using (var ms = new MemoryStream(bytes))
+            using (var loaded = new Bitmap(ms))
             {
-                return new Bitmap(ms);
+                return new Bitmap(loaded);
             }
         }
 
