@@ -45,7 +45,11 @@ namespace ConvenientLib.WPF.Images
             int width = Math.Max(1, (int)Math.Ceiling(element.ActualWidth));
             int height = Math.Max(1, (int)Math.Ceiling(element.ActualHeight));
             var target = new RenderTargetBitmap(width, height, 96, 96, PixelFormats.Pbgra32);
-            target.Render(element);
+            // Drawn through a brush so the element's own offset in its parent is left out.
+            var visual = new DrawingVisual();
+            using (var context = visual.RenderOpen())
+                context.DrawRectangle(new VisualBrush(element), null, new Rect(0, 0, element.ActualWidth, element.ActualHeight));
+            target.Render(visual);
             var encoder = new PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(target));
             using (var ms = new MemoryStream())
