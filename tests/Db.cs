@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using ConvenientLib.Common.IniFiles;
 using torteRio.Connection;
 using torteRio.Models;
@@ -17,7 +18,11 @@ namespace torteRio.Tests
     {
         public static readonly string Ymd = DateTime.Today.ToString("yyyyMMdd");
 
-        static Db()
+        /// <summary>
+        /// Runs when the test assembly loads, before any test class reads the settings.
+        /// </summary>
+        [ModuleInitializer]
+        internal static void UseTheSettingsFile()
         {
             Global.IniLib = new IniFileEx(Path.Combine(AppContext.BaseDirectory, "torteRio.ini"));
         }
