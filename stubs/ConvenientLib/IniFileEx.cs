@@ -10,12 +10,16 @@ namespace ConvenientLib.Common.IniFiles
     {
         public string Path { get; }
 
+        /// <summary>
+        /// The file's lines, read once here; Write keeps them and the file in step.
+        /// </summary>
+        private readonly List<string> lines;
+
         public IniFileEx(string path)
         {
             Path = path;
+            lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path)) : new List<string>();
         }
-
-        private List<string> Lines => File.Exists(Path) ? new List<string>(File.ReadAllLines(Path)) : new List<string>();
 
         /// <summary>
         /// Finds the line of the key inside the section; returns the section's end when the key is
@@ -53,14 +57,12 @@ namespace ConvenientLib.Common.IniFiles
         /// </summary>
         public string Read(string section, string key)
         {
-            var lines = Lines;
             int i = Find(lines, section, key, out bool found);
             return found ? lines[i].Substring(lines[i].IndexOf('=') + 1).Trim() : "";
         }
 
         public void Write(string section, string key, string value)
         {
-            var lines = Lines;
             int i = Find(lines, section, key, out bool found);
             string line = $"{key}={value}";
             if (found)
