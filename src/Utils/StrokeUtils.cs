@@ -1,6 +1,7 @@
 using System.IO;
 using System.Windows.Ink;
 using System.Windows.Media;
+using torteRio.Src.Converts;
 
 namespace torteRio.Utils
 {
@@ -11,11 +12,7 @@ namespace torteRio.Utils
         /// </summary>
         public static byte[] StrokesToBytes(StrokeCollection strokes)
         {
-            using (var ms = new MemoryStream())
-            {
-                strokes.Save(ms);
-                return ms.ToArray();
-            }
+            return new StrokeConvert().GetStrokeToBytes(strokes);
         }
 
         public static StrokeCollection BytesToStrokes(byte[] bytes)
