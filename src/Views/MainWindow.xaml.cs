@@ -34,12 +34,20 @@ namespace torteRio.Views
         {
             InitializeComponent();
             DataContext = _pages;
-            DockPanel.SetDock(toolbar, SettingManager.CanvasControlButtonToTop ? Dock.Top : Dock.Bottom);
+            PlaceToolbar();
             _pages.AddButtonVisibility = Visibility.Visible;
             _pages.AddButtonClicked += Pages_AddButtonClicked;
             _callTimer.PatientCalled += PatientCalled;
             Closed += (s, e) => _callTimer.Dispose();
             LoadSheet();
+        }
+
+        /// <summary>
+        /// The pen toolbar above the page, or below it, as the settings say.
+        /// </summary>
+        private void PlaceToolbar()
+        {
+            DockPanel.SetDock(toolbar, SettingManager.CanvasControlButtonToTop ? Dock.Top : Dock.Bottom);
         }
 
         private static Bitmap BlankPage()
@@ -117,7 +125,7 @@ namespace torteRio.Views
         private void BaseSetting_Click(object sender, RoutedEventArgs e)
         {
             new BaseSettingView { Owner = this }.ShowDialog();
-            DockPanel.SetDock(toolbar, SettingManager.CanvasControlButtonToTop ? Dock.Top : Dock.Bottom);
+            PlaceToolbar();
         }
 
         private void Setting_Click(object sender, RoutedEventArgs e)
