@@ -16,8 +16,6 @@ namespace torteRio.Tests
     /// </summary>
     public static class Db
     {
-        public static readonly string Ymd = DateTime.Today.ToString("yyyyMMdd");
-
         /// <summary>
         /// Runs when the test assembly loads, before any test class reads the settings.
         /// </summary>
