@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows;
 using ConvenientLib.Common.IniFiles;
 using Microsoft.Extensions.DependencyInjection;
+using pelnodexModCommon;
 using torteRio.CustomControls.MsgBox;
 using torteRio.Models;
 using torteRio.Repositories;
@@ -40,6 +41,7 @@ namespace torteRio
         public static void Main()
         {
             Global.IniLib = new IniFileEx(Path.Combine(AppContext.BaseDirectory, "torteRio.ini"));
+            modCommon.WSREC.Setup59 = Global.IniLib.Read("WorkStation", "Setup59");
 
             var app = new App();
             app.InitializeComponent();
