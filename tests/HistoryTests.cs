@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using torteRio.Models;
 using torteRio.Services;
+using torteRio.ViewModels;
 using Xunit;
 
 namespace torteRio.Tests
@@ -26,15 +27,25 @@ namespace torteRio.Tests
             Db.Run("cs2002", "DELETE FROM member WHERE user_id = 'thistory'");
             Db.Run("cs2002", "DELETE FROM firstchart WHERE fc_chart LIKE 'T%'");
             Db.Run("cs2002", "DELETE FROM progressnote WHERE prog_chart LIKE 'T%'");
+            Db.Run("emr", "DELETE FROM tablet_image WHERE ti_tpauto IN (SELECT tp_auto FROM tablet_patient WHERE tp_chart LIKE 'T%')");
+            Db.Run("emr", "DELETE FROM tablet_patient WHERE tp_chart LIKE 'T%'");
         }
 
         [Fact]
-        public async Task FirstChartsNewestFirstWithTheDoctorOfTheirDate()
+        public async Task FirstChartsAndSheetsNewestFirstWithTheDoctorOfTheirDate()
         {
-            var charts = await Program.Services.GetService<IFirstChartService>().GetAllByChartAsync();
+            Db.SignIn("thistory");
+            await TabletSheetService.Save("T001", "20240101", "1", new[] { new byte[] { 1 } });
+            await TabletSheetService.Save("T001", "20240301", "1", new[] { new byte[] { 2 }, new byte[] { 3 } });
+            await TabletSheetService.Save("T002", "20240301", "1", new[] { new byte[] { 4 } });
+            var history = Program.Services.GetService<HistoryViewModel>();
+            await history.LoadList();
+
+            var charts = history.FirstChartListViewModel.FirstChartList;
 
             Assert.Equal(new[] { ("2024-03-01 10:00", "이의사"), ("2024-01-01 09:30", "김의사") }, charts.Select(c => (c.DateString, c.JinchalMyung)));
             Assert.Equal("cough", charts[1].Cc);
+            Assert.Equal(new[] { ("20240301", 2), ("20240101", 1) }, history.TabletPatientList.Select(p => (p.Ymd, p.TabletImages.Count)));
         }
 
         [Fact]

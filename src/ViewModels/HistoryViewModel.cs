@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.Runtime.InteropServices.ComTypes;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using torteRio.Models;
 using static torteRio.Models.Global;
 using torteRio.Repository;
 using torteRio.Services;
@@ -11,20 +13,23 @@ using torteRio.ViewModels.Base;
 namespace torteRio.ViewModels
 {
     /// <summary>
-    /// Hosts the first-visit chart list and the progress notes list and reloads both together.
+    /// Hosts the first-visit chart list, the progress notes list and the patient's saved tablet
+    /// sheets, and reloads them together.
     /// </summary>
     public class HistoryViewModel : BaseViewModel
     {
         private FirstChartListViewModel _firstChartListViewModel;
         private ProgressNotesViewModel _progressNotesViewModel;
+        private List<TabletPatient> _tabletPatientList;
         private readonly IDialogService _dialogService;
 
         public async Task LoadList()
         {
-            // The two loads run one after the other, not in parallel; the notes load starts only
-            // after the chart list finishes.
+            // The loads run one after the other, not in parallel; each starts only after the one
+            // before it finishes.
             await FirstChartListViewModel.LoadList();
             await ProgressNotesViewModel.LoadList();
+            TabletPatientList = await TabletPatientRepository.GetAllWithImagesByChart(Models.Global.Patient.Chart);
         }
 
         /// <summary>
@@ -80,6 +85,20 @@ namespace torteRio.ViewModels
                 if (Equals(ProgressNotesViewModel, value)) return;
                 _progressNotesViewModel = value;
                 OnPropertyChanged(nameof(ProgressNotesViewModel));
+            }
+        }
+
+        /// <summary>
+        /// The patient's saved tablet sheets, newest first, each with its pages.
+        /// </summary>
+        public List<TabletPatient> TabletPatientList
+        {
+            get => _tabletPatientList;
+            set
+            {
+                if (Equals(TabletPatientList, value)) return;
+                _tabletPatientList = value;
+                OnPropertyChanged(nameof(TabletPatientList));
             }
         }
 

@@ -6,7 +6,7 @@ using torteRio.ViewModels;
 namespace torteRio.Views
 {
     /// <summary>
-    /// The patient's first-visit charts and progress notes.
+    /// The patient's first-visit charts, progress notes and saved tablet sheets.
     /// </summary>
     public partial class HistoryView : Window
     {
