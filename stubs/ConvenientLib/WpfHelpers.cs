@@ -45,10 +45,13 @@ namespace ConvenientLib.WPF.Images
             int width = Math.Max(1, (int)Math.Ceiling(element.ActualWidth));
             int height = Math.Max(1, (int)Math.Ceiling(element.ActualHeight));
             var target = new RenderTargetBitmap(width, height, 96, 96, PixelFormats.Pbgra32);
-            // Drawn through a brush so the element's own offset in its parent is left out.
+            // Drawn through a brush so the element's own offset in its parent is left out; the
+            // brush shows the element's own area, whatever the bounds of what it draws.
+            var area = new Rect(0, 0, element.ActualWidth, element.ActualHeight);
+            var brush = new VisualBrush(element) { ViewboxUnits = BrushMappingMode.Absolute, Viewbox = area };
             var visual = new DrawingVisual();
             using (var context = visual.RenderOpen())
-                context.DrawRectangle(new VisualBrush(element), null, new Rect(0, 0, element.ActualWidth, element.ActualHeight));
+                context.DrawRectangle(brush, null, area);
             target.Render(visual);
             var encoder = new PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(target));

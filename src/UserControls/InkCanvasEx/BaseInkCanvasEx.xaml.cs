@@ -93,6 +93,9 @@ namespace torteRio.Src.UserControls.InkCanvasEx
 
 		public System.Drawing.Bitmap GetBitmap()
 		{
+			// The selection frame and handles are drawn inside the canvas; clear them before the capture.
+			this.inkCanvas.Select(new StrokeCollection());
+			this.inkCanvas.UpdateLayout();
 			var canvasBitmap = this.inkCanvas.FrameworkElementToBitmap();
 
 			System.Drawing.Bitmap result;
