@@ -31,6 +31,15 @@ namespace torteRio.Tests
                 maria.Execute(sql, values);
         }
 
+        /// <summary>
+        /// Removes the sheets of the test charts (T...) with their pages.
+        /// </summary>
+        public static void DeleteTestSheets()
+        {
+            Run("emr", "DELETE FROM tablet_image WHERE ti_tpauto IN (SELECT tp_auto FROM tablet_patient WHERE tp_chart LIKE 'T%')");
+            Run("emr", "DELETE FROM tablet_patient WHERE tp_chart LIKE 'T%'");
+        }
+
         public static void SignIn(string id, string bu = "01", string jinchal = "")
         {
             Global.Member = new Member { Id = id, Bu = bu, Jinchal = jinchal };

@@ -27,8 +27,7 @@ namespace torteRio.Tests
             Db.Run("cs2002", "DELETE FROM member WHERE user_id = 'thistory'");
             Db.Run("cs2002", "DELETE FROM firstchart WHERE fc_chart LIKE 'T%'");
             Db.Run("cs2002", "DELETE FROM progressnote WHERE prog_chart LIKE 'T%'");
-            Db.Run("emr", "DELETE FROM tablet_image WHERE ti_tpauto IN (SELECT tp_auto FROM tablet_patient WHERE tp_chart LIKE 'T%')");
-            Db.Run("emr", "DELETE FROM tablet_patient WHERE tp_chart LIKE 'T%'");
+            Db.DeleteTestSheets();
         }
 
         [Fact]

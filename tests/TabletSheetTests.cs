@@ -19,8 +19,7 @@ namespace torteRio.Tests
 
         public void Dispose()
         {
-            Db.Run("emr", "DELETE FROM tablet_image WHERE ti_tpauto IN (SELECT tp_auto FROM tablet_patient WHERE tp_chart LIKE 'T%')");
-            Db.Run("emr", "DELETE FROM tablet_patient WHERE tp_chart LIKE 'T%'");
+            Db.DeleteTestSheets();
         }
 
         private static Task<long> Sheet(string ymd, string kind) =>
