@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using torteRio.Models;
 using torteRio.ViewModels;
@@ -21,6 +22,19 @@ namespace torteRio.Tests
 
                 Assert.Equal(("C1", "홍길동", "1", "45", "19790101"), (patient.Chart, patient.Suname, patient.Bo, patient.Age, patient.Birthday));
             }
+        }
+
+        [Fact]
+        public void ARowWithNullContactColumnsLoadsThemAsEmptyText()
+        {
+            var table = new DataTable();
+            foreach (var column in new[] { "wj_birthday", "wj_tel", "wj_hptel", "jr_chart", "jr_suname", "jr_sex", "jr_age", "jr_yuhyung", "jr_jinchal" })
+                table.Columns.Add(column);
+            table.Rows.Add(DBNull.Value, DBNull.Value, DBNull.Value, "C1", "홍길동", "M", "45", DBNull.Value, "D1");
+
+            var patient = new Patient(table.Rows[0], PatientSearch.완료);
+
+            Assert.Equal(("", "", "", "C1", "45", "", "D1"), (patient.Birthday, patient.Tel, patient.HpTel, patient.Chart, patient.Age, patient.Yuhyung, patient.Jinchal));
         }
 
         [Fact]

@@ -424,21 +424,21 @@ namespace torteRio.Models
         /// </summary>
         public Patient(DataRow dr, PatientSearch search) : this()
         {
-            // A database null is DBNull, which the cast rejects, so the ?? fallback only covers a
-            // column that already holds a C# null.
-            this.Birthday = (string)dr["wj_birthday"] ?? "";
-            this.Tel = (string)dr["wj_tel"] ?? "";
-            this.HpTel = (string)dr["wj_hptel"] ?? "";
+            // A database null is DBNull, which "as string" turns into null, so the ?? fallback
+            // gives an empty string.
+            this.Birthday = dr["wj_birthday"] as string ?? "";
+            this.Tel = dr["wj_tel"] as string ?? "";
+            this.HpTel = dr["wj_hptel"] as string ?? "";
             switch (search)
             {
                 case PatientSearch.완료:
                     {
-                        this.Chart = (string)dr["jr_chart"] ?? "";
-                        this.Suname = (string)dr["jr_suname"] ?? "";
-                        this.Sex = (string)dr["jr_sex"] ?? "";
+                        this.Chart = dr["jr_chart"] as string ?? "";
+                        this.Suname = dr["jr_suname"] as string ?? "";
+                        this.Sex = dr["jr_sex"] as string ?? "";
                         this.Age = dr["jr_age"].ToString();
-                        this.Yuhyung = (string)dr["jr_yuhyung"] ?? "";
-                        this.Jinchal = (string)dr["jr_jinchal"] ?? "";
+                        this.Yuhyung = dr["jr_yuhyung"] as string ?? "";
+                        this.Jinchal = dr["jr_jinchal"] as string ?? "";
                         return;
                     }
                 case PatientSearch.전체:
@@ -453,17 +453,17 @@ namespace torteRio.Models
                     }
                 default:
                     {
-                        this.Bo = (string)dr["jd_boryu"] ?? "";
-                        this.Chart = (string)dr["jd_chart"] ?? "";
-                        this.Suname = (string)dr["jd_suname"] ?? "";
-                        this.Sex = (string)dr["jd_sex"] ?? "";
+                        this.Bo = dr["jd_boryu"] as string ?? "";
+                        this.Chart = dr["jd_chart"] as string ?? "";
+                        this.Suname = dr["jd_suname"] as string ?? "";
+                        this.Sex = dr["jd_sex"] as string ?? "";
                         int num = 0;
                         // Same three-character age rule as the reader constructor; an empty or
                         // short value throws at Substring.
                         int.TryParse(((string)dr["jd_nai"] ?? "").Substring(0, 3), out num);
                         this.Age = num.ToString();
-                        this.Yuhyung = (string)dr["jd_yuhyung"] ?? "";
-                        this.Jinchal = (string)dr["jd_jinchal"] ?? "";
+                        this.Yuhyung = dr["jd_yuhyung"] as string ?? "";
+                        this.Jinchal = dr["jd_jinchal"] as string ?? "";
                         return;
                     }
             }
