@@ -36,7 +36,7 @@ namespace torteRio.Tests
             var enrolled = await MrFormRepository.GetEnrolledMrForm("T0");
             Assert.Equal(("T-F2", "경과지", "T0"), (enrolled.Code, enrolled.Name, enrolled.CodeOfForm));
 
-            BaseListRepository.DeleteMrfCode("T0");
+            await BaseListRepository.DeleteMrfCode("T0");
             Assert.Equal("", await BaseListRepository.GetMrfCode("T0"));
             enrolled = await MrFormRepository.GetEnrolledMrForm("T0");
             Assert.Equal(("", "T0"), (enrolled.Code, enrolled.CodeOfForm));

@@ -58,11 +58,7 @@ REPLACE baselist SET
             }
         }
 
-        /// <summary>
-        /// Declared async void, so callers cannot await the delete and exceptions escape to the
-        /// synchronization context.
-        /// </summary>
-        public static async void DeleteMrfCode(string code)
+        public static async Task DeleteMrfCode(string code)
         {
             using (var cs2002 = new Maria("cs2002"))
             {

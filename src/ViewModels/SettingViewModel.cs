@@ -77,7 +77,7 @@ namespace torteRio.ViewModels
 			Task.WhenAll(SetMrForms(), SetEnrolled());
 		}
 
-		private void Delete(MrForm mrf)
+		private async void Delete(MrForm mrf)
 		{
 			// Forms with no CodeOfForm are ignored, since there is nothing to delete by.
 			if (string.IsNullOrWhiteSpace(mrf?.CodeOfForm))
@@ -85,7 +85,7 @@ namespace torteRio.ViewModels
 				return;
 			}
 
-			BaseListRepository.DeleteMrfCode(mrf.CodeOfForm);
+			await BaseListRepository.DeleteMrfCode(mrf.CodeOfForm);
 
 			// Reloaded so the enrolled slots and the lists reflect the deletion.
 			Load();
