@@ -10,9 +10,8 @@ namespace torteRio.Src.UserControls
 		public static readonly DependencyProperty KindProperty;
 		static IconButton()
 		{
-			// Kind is an enum, so the null default in this metadata does not fit the value type;
-			// reading Kind without setting it first is not covered here.
-			KindProperty = DependencyProperty.Register("Kind", typeof(PackIconMaterialKind), typeof(IconButton), new PropertyMetadata(null));
+			// Kind is an enum, so its default is the enum's own default value, not null.
+			KindProperty = DependencyProperty.Register("Kind", typeof(PackIconMaterialKind), typeof(IconButton), new PropertyMetadata(default(PackIconMaterialKind)));
 			// Points the default style lookup at IconButton, so a style keyed to this type must
 			// exist or the button renders with no template.
 			DefaultStyleKeyProperty.OverrideMetadata(typeof(IconButton), new FrameworkPropertyMetadata(typeof(IconButton)));
