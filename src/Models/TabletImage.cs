@@ -27,11 +27,19 @@ namespace torteRio.Models
         public int Dup { get; set; }
 
         /// <summary>
-        /// Each access converts the bytes again, so every read of BitmapImage builds a new bitmap.
+        /// Each access converts the bytes again, so every read of BitmapImage builds a new bitmap,
+        /// which is disposed once it is converted.
         /// </summary>
         public Bitmap Bitmap => Image.ToBitmap();
 
-        public BitmapImage BitmapImage => Bitmap.ToBitmapImage();
+        public BitmapImage BitmapImage
+        {
+            get
+            {
+                using (var bitmap = Bitmap)
+                    return bitmap.ToBitmapImage();
+            }
+        }
         public TabletImage() {}
         
         public TabletImage(IDataReader dr)
