@@ -65,8 +65,8 @@ namespace torteRio.ViewModels
 			_view.Closed += _view_Closed;
 
 			// The first load is started without being awaited, so commands and the timer are set
-			// up before any rows arrive.
-			_ = Task.WhenAny(SetPatients());
+			// up before any rows arrive; an exception from it is logged.
+			SetPatients().ContinueWith(t => LogUtils.Save(t.Exception.ToString()), TaskContinuationOptions.OnlyOnFaulted);
 
 			#region Define Commands
 

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using ConvenientLib.Common.Utils;
 using torteRio.Models;
 using static torteRio.Models.Global;
 using torteRio.Repository;
@@ -59,9 +60,9 @@ namespace torteRio.ViewModels
             FirstChartListViewModel = firstChartListViewModel;
             ProgressNotesViewModel = progressNotesViewModel;
 
-            // Not awaited, so the constructor returns before the lists are filled and any
-            // exception from this load is not observed here.
-            LoadList();
+            // Not awaited, so the constructor returns before the lists are filled; an exception
+            // from this load is logged.
+            LoadList().ContinueWith(t => LogUtils.Save(t.Exception.ToString()), TaskContinuationOptions.OnlyOnFaulted);
 
         }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using ConvenientLib.Common.Utils;
 using torteRio.CustomControls.MsgBox;
 using torteRio.Models;
 using torteRio.Repository;
@@ -73,8 +74,8 @@ namespace torteRio.ViewModels
 		private void Load()
 		{
 			// Both loads run without being awaited, so the list and the enrolled forms may update
-			// in either order.
-			Task.WhenAll(SetMrForms(), SetEnrolled());
+			// in either order; an exception from either is logged.
+			Task.WhenAll(SetMrForms(), SetEnrolled()).ContinueWith(t => LogUtils.Save(t.Exception.ToString()), TaskContinuationOptions.OnlyOnFaulted);
 		}
 
 		private async void Delete(MrForm mrf)
