@@ -8,25 +8,25 @@ namespace torteRio.Models
     /// </summary>
     public class BaesList : BaseViewModel
     {
-        private string ph;
+        private string _gubun;
         public string Gubun
         {
-            get { return ph; }
-            set { if (ph != value) {ph = value; OnPropertyChanged("Gubun"); } }
+            get { return _gubun; }
+            set { if (_gubun != value) {_gubun = value; OnPropertyChanged("Gubun"); } }
         }
 
-        private string pi;
+        private string _code;
         public string Code
         {
-            get { return pi; }
-            set { if (pi != value) { pi = value; OnPropertyChanged("Code"); } }
+            get { return _code; }
+            set { if (_code != value) { _code = value; OnPropertyChanged("Code"); } }
         }
 
-        private string pj;
+        private string _myung;
         public string Myung
         {
-            get { return pj; }
-            set { if (pj != value) { pj = value; OnPropertyChanged("Myung"); } }
+            get { return _myung; }
+            set { if (_myung != value) { _myung = value; OnPropertyChanged("Myung"); } }
         }
 
         /// <summary>
