@@ -18,24 +18,24 @@ namespace torteRio.Repository
         {
             var list = new List<Dd>();
 
-            using (var emr = new torteRio.Connection.Maria("cs2002"))
+            using (var cs2002 = new torteRio.Connection.Maria("cs2002"))
             {
                 // The table name comes from HistoryTableNameSeek and is put into the SQL
                 // unescaped; it also depends on Var.IsHanbang.
-                string usingTableInIso = modCommon.HistoryTableNameSeek(chart, Var.IsHanbang);
+                string historyTable = modCommon.HistoryTableNameSeek(chart, Var.IsHanbang);
 
                 string sql = $@"
 SELECT dd_gubun, dd_saup, dd_weibgu, dd_yuhyung, dd_jinchal, dd_ymd,
   dd_chojae, dd_code, dd_gupyeo, dd_seq, dd_mcseq, dd_myung,
   dd_ilto, dd_haesu, dd_chongto, dd_yewe, dd_yongbup, dd_chamgo,
   dd_mcode, dd_chart, dd_dup
-FROM {usingTableInIso}
+FROM {historyTable}
 WHERE dd_chart = '{MySqlHelper.EscapeString(chart ?? "")}'
 AND dd_ymd >= '{MySqlHelper.EscapeString(sYmd ?? "")}'
 AND dd_ymd <= '{MySqlHelper.EscapeString(eYmd ?? "")}'
 ORDER BY dd_ymd DESC, dd_saup, dd_weibgu, dd_yuhyung, dd_jinchal, dd_gubun DESC, dd_dup ";
 
-                using (var dr = await emr.GetReaderAsync(sql))
+                using (var dr = await cs2002.GetReaderAsync(sql))
                 {
                     while (dr.Read())
                     {
@@ -53,17 +53,17 @@ ORDER BY dd_ymd DESC, dd_saup, dd_weibgu, dd_yuhyung, dd_jinchal, dd_gubun DESC,
         /// </summary>
         public static async Task<List<string>> GetYmds(string chart)
         {
-            string usingTableInIso = modCommon.HistoryTableNameSeek(chart, Var.IsHanbang);
+            string historyTable = modCommon.HistoryTableNameSeek(chart, Var.IsHanbang);
             string sql = $@"
 SELECT dd_ymd
-FROM {usingTableInIso}
+FROM {historyTable}
 WHERE dd_chart = '{MySqlHelper.EscapeString(chart ?? "")}'
 GROUP BY dd_ymd";
 
             var list = new List<string>();
-            using (var emr = new torteRio.Connection.Maria("cs2002"))
+            using (var cs2002 = new torteRio.Connection.Maria("cs2002"))
             {
-                using (var dr = await emr.GetReaderAsync(sql))
+                using (var dr = await cs2002.GetReaderAsync(sql))
                 {
                     while (dr.Read())
                     {

@@ -17,7 +17,7 @@ namespace torteRio.Repository
         public static async Task<ObservableCollection<Gd>> GetGumsaList(string chart, string sYmd, string eYmd)
         {
             var list = new ObservableCollection<Gd>();
-            using (var csgdq = new Maria("cs2002"))
+            using (var cs2002 = new Maria("cs2002"))
             {
                 string sql = $@"
 SELECT gd_auto, gd_saup, gd_weibgu, gd_chart, gd_yuhyung, gd_jinchal, gd_ymd, gd_sebugubun, gd_chamgo, gd_sex, gd_nai FROM gd03
@@ -27,7 +27,7 @@ AND gd_ymd <= '{MySqlHelper.EscapeString(eYmd ?? "")}'
 AND gd_dc <> '1' 
 ORDER BY gd_ymd DESC, gd_weibgu ";
 
-                using (var dr = await csgdq.GetReaderAsync(sql))
+                using (var dr = await cs2002.GetReaderAsync(sql))
                 {
                     while (dr.Read())
 		            {
