@@ -5,7 +5,7 @@ namespace torteRio.Repository
 {
     public class TabletChartSetRepository
     {
-        private const string TABLET_NAME = "tablet_chart_set";
+        private const string TABLE_NAME = "tablet_chart_set";
 
         /// <summary>
         /// True only when a row exists with tcs_firstex = 1. A missing row means not excluded.
@@ -13,7 +13,7 @@ namespace torteRio.Repository
         public static bool IsFirstChartExcluded(string chart)
         {
             using (var db = new Maria("emr"))
-            using (var dr = db.GetReader($"SELECT 1 FROM {TABLET_NAME} WHERE tcs_chart = '{MySqlHelper.EscapeString(chart ?? "")}' AND tcs_firstex = 1"))
+            using (var dr = db.GetReader($"SELECT 1 FROM {TABLE_NAME} WHERE tcs_chart = '{MySqlHelper.EscapeString(chart ?? "")}' AND tcs_firstex = 1"))
             {
                 return dr.Read();
             }
@@ -24,7 +24,7 @@ namespace torteRio.Repository
             // A second save for the same chart updates the flag only if tcs_chart is a unique key.
             var exclusion = isExcluded == true ? 1 : 0;
             //있으면 수정, 없으면 입력
-            var strQuery = $"INSERT INTO {TABLET_NAME}(\n" +
+            var strQuery = $"INSERT INTO {TABLE_NAME}(\n" +
                         "  tcs_chart, tcs_firstex\n" +
                         ") VALUES (\n" +
                         $"  '{MySqlHelper.EscapeString(chart ?? "")}', {exclusion})\n" +
