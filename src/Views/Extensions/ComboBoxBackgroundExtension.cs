@@ -13,10 +13,10 @@ namespace torteRio.Src.Views.Extensions
 		{
 			// Looks up named parts of the ComboBox's default template. With a custom template the
 			// lookups return null and that part is skipped.
-			var templateRoot = (ToggleButton)combo.Template.FindName("toggleButton", combo);
-			if (templateRoot != null)
+			var toggleButton = (ToggleButton)combo.Template.FindName("toggleButton", combo);
+			if (toggleButton != null)
 			{
-				var border = (Border)templateRoot.Template.FindName("templateRoot", templateRoot);
+				var border = (Border)toggleButton.Template.FindName("templateRoot", toggleButton);
 				if (border != null)
 				{
 					border.Background = brush;
