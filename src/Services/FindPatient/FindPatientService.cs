@@ -32,11 +32,11 @@ namespace torteRio.Src.Services.FindPatient
 
     public async Task UpdatePatientsKind(ObservableCollection<torteRio.Models.Patient> patients, string ymd)
     {
-      var firstChartExistsList = await TabletPatientRepository.GetChartKindListByChartsAndYmd(patients?.Select(x => x.Chart), ymd);
+      var chartKindList = await TabletPatientRepository.GetChartKindListByChartsAndYmd(patients?.Select(x => x.Chart), ymd);
       foreach (torteRio.Models.Patient pat in patients)
       {
-        pat.IsFirstchartExists = firstChartExistsList?.Any(x => x.Item1 == pat.Chart && x.Item2 == "0") ?? false;
-        pat.IsProgressExists = firstChartExistsList?.Any(x => x.Item1 == pat.Chart && x.Item2 == "1") ?? false;
+        pat.IsFirstchartExists = chartKindList?.Any(x => x.chart == pat.Chart && x.kind == "0") ?? false;
+        pat.IsProgressExists = chartKindList?.Any(x => x.chart == pat.Chart && x.kind == "1") ?? false;
       }
     }
 
