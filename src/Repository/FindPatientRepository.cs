@@ -63,12 +63,12 @@ GROUP BY jd_auto ";
         {
             var list = new ObservableCollection<Patient>();
             // The table name is built from ymd without escaping, so ymd must be digits only.
-            string db = $"jr{ymd.Substring(0, 6)}";
+            string monthTable = $"jr{ymd.Substring(0, 6)}";
 
             using (var maria = new Maria(Global.Var.JinryoDB))
             {
                 using (var dr = await maria.GetReaderAsync($@"
-SELECT {db}.*, wj_birthday, wj_tel, wj_hptel, wj_lymd FROM {db}
+SELECT {monthTable}.*, wj_birthday, wj_tel, wj_hptel, wj_lymd FROM {monthTable}
 INNER JOIN cs2002.wj
 ON jr_chart = wj_chart
 WHERE jr_ymd = '{Escape(ymd)}'
