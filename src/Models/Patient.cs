@@ -402,9 +402,8 @@ namespace torteRio.Models
                 default:
                     {
                         this.Bo = dr["jd_boryu"] as string;
-                        int num = 0;
-                        int.TryParse(dr.Get<string>("jd_nai").Substring(0, 3), out num);
-                        this.Age = num.ToString();
+                        int.TryParse(dr.Get<string>("jd_nai").Substring(0, 3), out int age);
+                        this.Age = age.ToString();
                         return;
                     }
             }
@@ -457,11 +456,10 @@ namespace torteRio.Models
                         this.Chart = dr["jd_chart"] as string ?? "";
                         this.Suname = dr["jd_suname"] as string ?? "";
                         this.Sex = dr["jd_sex"] as string ?? "";
-                        int num = 0;
                         // Same three-character age rule as the reader constructor; an empty or
                         // short value throws at Substring.
-                        int.TryParse(((string)dr["jd_nai"] ?? "").Substring(0, 3), out num);
-                        this.Age = num.ToString();
+                        int.TryParse(((string)dr["jd_nai"] ?? "").Substring(0, 3), out int age);
+                        this.Age = age.ToString();
                         this.Yuhyung = dr["jd_yuhyung"] as string ?? "";
                         this.Jinchal = dr["jd_jinchal"] as string ?? "";
                         return;

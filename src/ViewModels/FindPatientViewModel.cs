@@ -440,8 +440,7 @@ namespace torteRio.ViewModels
 			SecondsRemaining = _refreshSeconds;
 			// The service takes the date as an eight-digit string, for example 20240105.
 			string ymd = Date.ToString("yyyyMMdd");
-			ObservableCollection<PatientModel> observableCollection = await _findPatientService.GetPatients(ymd, Search, SearchText, SelectedStation?.Key);
-			Patients = observableCollection;
+			Patients = await _findPatientService.GetPatients(ymd, Search, SearchText, SelectedStation?.Key);
 			await _findPatientService.UpdatePatientsKind(Patients, ymd);
 			// A snapshot is taken after UpdatePatientsKind, so local filtering works on the
 			// updated rows.
@@ -467,14 +466,12 @@ namespace torteRio.ViewModels
                 bool Search(string value) => value?.IndexOf(SearchText) > -1;
 
 
-                var p2 = PatientsBase.FindAll(p =>
+                Patients = new ObservableCollection<PatientModel>(PatientsBase.FindAll(p =>
                     Search(p.Chart)
                     || Search(p.Suname)
                     || Search(p.Birthday)
                     || Search(p.Tel)
-                    || Search(p.HpTel)).ToList();
-
-                Patients = new ObservableCollection<PatientModel>(p2);
+                    || Search(p.HpTel)));
             }
             catch (Exception ex)
             {

@@ -54,8 +54,7 @@ namespace torteRio.Src.UserControls.InkCanvasEx
 			var strokesPosition = strokes.GetBounds();
 
 			var point = strokesPosition.Location;
-			var mpoint = inkCanvasPosition;
-			StrokeUtils.Translate(strokes, (mpoint.X - point.X), (mpoint.Y - point.Y));
+			StrokeUtils.Translate(strokes, inkCanvasPosition.X - point.X, inkCanvasPosition.Y - point.Y);
 		}
 
 		public BaseInkCanvasEx()
