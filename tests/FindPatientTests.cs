@@ -34,7 +34,7 @@ namespace torteRio.Tests
             foreach (var sql in new[] { "DELETE FROM wj WHERE wj_chart LIKE 'T%'", "DELETE FROM bh WHERE bh_chart LIKE 'T%'", "DELETE FROM jd WHERE jd_chart LIKE 'T%'",
                 "DELETE FROM it WHERE it_chart LIKE 'T%'", "DELETE FROM ich WHERE ch_chart LIKE 'T%'", "DELETE FROM bsh WHERE bsh_chart LIKE 'T%'", "DELETE FROM bsbase WHERE bsb_station LIKE 'T%'" })
                 Db.Run("cs2002", sql);
-            Db.Run("emr", "DELETE FROM tablet_patient WHERE tp_chart LIKE 'T%'");
+            Db.DeleteTestSheets();
             Db.Run("jinryo01", "DROP TABLE IF EXISTS jr202403");
         }
 
